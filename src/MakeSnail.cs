@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+// 生成上下的海螺
+public class MakeSnail : MonoBehaviour {
+    public static MakeSnail Instance;
+    public tk2dSprite SnailPrefab;
+    public List<tk2dSprite> UpDownSnail;
+    void Awake()
+    {
+        Instance = this;
+        UpDownSnail = new List<tk2dSprite>();
+        // Seven columns, x from -39 to 39 in steps of 13. Each pass adds a bottom shell (y -63.7)
+        // and then a top shell (y 64.2), giving 14 entries.
+        for (int i = 0; i < 7; i++)
+        {
+            tk2dSprite temp = Instantiate(SnailPrefab) as tk2dSprite;
+            temp.transform.parent = transform;
+            float a = -39.0f + i * 13;
+            float b = -63.7f;
+            temp.transform.localPosition = new Vector3(a, b, -2);
+            temp.transform.Rotate(new Vector3(0, 0, 90));
+            temp.name = "B";
+            UpDownSnail.Add(temp);
+
+            tk2dSprite temp1 = Instantiate(SnailPrefab) as tk2dSprite;
+            temp1.transform.parent = transform;
+            float a1 = -39.0f + i * 13;
+            float b1 = 64.2f;
+            temp1.transform.localPosition = new Vector3(a1, b1, -2);
+            temp1.transform.Rotate(new Vector3(0, 0, -90));
+            temp1.name = "U";
+            UpDownSnail.Add(temp1);
+        }
+    }
+
+    public void Clear()
+    {
+        // 14 must equal twice the column count in Awake. The grey matches ColorPackage[0].
+        for(int i = 0; i < 14; i ++)
+        {
+            UpDownSnail[i].color = new Color32(141, 141, 141, 255);
+        }
+    }
+}
