@@ -47,6 +47,7 @@ public class ContentCtrl : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
+        Tittle.GetComponentsInChildren<tk2dTextMesh>()[1].text = PlayerPrefs.GetInt("CN").ToString();
         int[] bird = new int[BirdNum];
         for(int i = 0; i < BirdNum; i ++)
         {
