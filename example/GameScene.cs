@@ -103,7 +103,7 @@ public static class GameScene
         flight.WallX = 38;
         flight.OutY = -80;
         ParticleSystem ps = Obj("Ps", bird.transform, 0, 0).AddComponent<ParticleSystem>();
-        tk2dSprite candy = Part<tk2dSprite>("Candy", null, 0, 0, -2, 10, 10);
+        tk2dSprite candy = Part<tk2dSprite>("Candy", null, 0, 0, -2, 12, 12);
         candy.gameObject.AddComponent<CandyCtrl>();
 
         SceneController scene = Obj("SceneController", null, 0, 0).AddComponent<SceneController>();
