@@ -25,14 +25,14 @@ public class BirdCtrl : MonoBehaviour
 
     void OnEnable()
     {
-        GameEventCtrl.GameStart += new GameEventCtrl.GameEvent(GS);
-        GameEventCtrl.GameOver += new GameEventCtrl.GameEvent(GO);
+        GameEventCtrl.GameStart += GS;
+        GameEventCtrl.GameOver += GO;
     }
 
     void OnDisable()
     {
-        GameEventCtrl.GameStart -= new GameEventCtrl.GameEvent(GS);
-        GameEventCtrl.GameOver -= new GameEventCtrl.GameEvent(GO);
+        GameEventCtrl.GameStart -= GS;
+        GameEventCtrl.GameOver -= GO;
     }
 
     void Start()

@@ -20,14 +20,14 @@ public class ClickBackCtrl : MonoBehaviour
 
     void OnEnable()
     {
-        GameEventCtrl.GameStart += new GameEventCtrl.GameEvent(GS);
-        GameEventCtrl.GameOver += new GameEventCtrl.GameEvent(GO);
+        GameEventCtrl.GameStart += GS;
+        GameEventCtrl.GameOver += GO;
     }
 
     void OnDisable()
     {
-        GameEventCtrl.GameStart -= new GameEventCtrl.GameEvent(GS);
-        GameEventCtrl.GameOver -= new GameEventCtrl.GameEvent(GO);
+        GameEventCtrl.GameStart -= GS;
+        GameEventCtrl.GameOver -= GO;
     }
 
     void GS()

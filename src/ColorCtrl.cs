@@ -27,14 +27,14 @@ public class ColorCtrl : MonoBehaviour {
 
     void OnEnable()
     {
-        GameEventCtrl.GameStart += new GameEventCtrl.GameEvent(GS);
-        GameEventCtrl.GameOver += new GameEventCtrl.GameEvent(GO);
+        GameEventCtrl.GameStart += GS;
+        GameEventCtrl.GameOver += GO;
     }
 
     void OnDisable()
     {
-        GameEventCtrl.GameStart -= new GameEventCtrl.GameEvent(GS);
-        GameEventCtrl.GameOver -= new GameEventCtrl.GameEvent(GO);
+        GameEventCtrl.GameStart -= GS;
+        GameEventCtrl.GameOver -= GO;
     }
 
     void GS()

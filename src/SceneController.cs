@@ -49,14 +49,14 @@ public class SceneController : MonoBehaviour {
 
     void OnEnable()
     {
-        GameEventCtrl.GameStart += new GameEventCtrl.GameEvent(GS);
-        GameEventCtrl.GameOver += new GameEventCtrl.GameEvent(GO);
+        GameEventCtrl.GameStart += GS;
+        GameEventCtrl.GameOver += GO;
     }
 
     void OnDisable()
     {
-        GameEventCtrl.GameStart -= new GameEventCtrl.GameEvent(GS);
-        GameEventCtrl.GameOver -= new GameEventCtrl.GameEvent(GO);
+        GameEventCtrl.GameStart -= GS;
+        GameEventCtrl.GameOver -= GO;
     }
 
     void GS()

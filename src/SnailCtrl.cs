@@ -9,12 +9,12 @@ public class SnailCtrl : MonoBehaviour
 
     void OnEnable()
     {
-        GameEventCtrl.GameStart += new GameEventCtrl.GameEvent(GS);
+        GameEventCtrl.GameStart += GS;
     }
 
     void OnDisable()
     {
-        GameEventCtrl.GameStart -= new GameEventCtrl.GameEvent(GS);
+        GameEventCtrl.GameStart -= GS;
     }
 
     void GS()

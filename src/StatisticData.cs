@@ -15,12 +15,12 @@ public class StatisticData : MonoBehaviour
 
     void OnEnable()
     {
-        GameEventCtrl.GameOver += new GameEventCtrl.GameEvent(GO);
+        GameEventCtrl.GameOver += GO;
     }
 
     void OnDisable()
     {
-        GameEventCtrl.GameOver -= new GameEventCtrl.GameEvent(GO);
+        GameEventCtrl.GameOver -= GO;
     }
 
     void Start()
