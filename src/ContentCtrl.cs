@@ -43,7 +43,7 @@ public class ContentCtrl : MonoBehaviour
 
     /// <summary>
     /// Fresh entries are spawned from the pools each time the shop opens; LockAndUnlock recycles
-    /// them when test goes false.
+    /// them when alive goes false.
     /// </summary>
     void OnEnable()
     {

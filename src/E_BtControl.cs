@@ -91,12 +91,12 @@ public class E_BtControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Clearing test makes every shop entry's Wait loop recycle it. Delay sets test back to true
+    /// Clearing alive makes every shop entry's Wait loop recycle it. Delay sets alive back to true
     /// only 0.05 s later, so entries spawned on the next opening are not recycled.
     /// </summary>
     void AnimEnd()
     {
-        LockAndUnlock.test = false;
+        LockAndUnlock.alive = false;
         Invoke("Delay",0.05f);
     }
 
@@ -109,7 +109,7 @@ public class E_BtControl : MonoBehaviour
         AllBird.gameObject.SetActive(true);
         ScrollArea.gameObject.SetActive(false);
         ClickBackCtrl.Instance.allow = true;
-        LockAndUnlock.test = true;
+        LockAndUnlock.alive = true;
     }
 
     void Sound_Click()

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 public class LockAndUnlock : MonoBehaviour {
-    public static bool test = true;//test作为生命
+    public static bool alive = true;
     private tk2dSprite MyPic;
     private Vector3 f, l;
     void OnEnable()
@@ -16,11 +16,11 @@ public class LockAndUnlock : MonoBehaviour {
         StopAllCoroutines();
     }
     /// <summary>
-    /// Polls once per frame; once test goes false, the entry returns to its pool.
+    /// Polls once per frame; once alive goes false, the entry returns to its pool.
     /// </summary>
     IEnumerator Wait()
     {
-        while(test)
+        while(alive)
         {
             yield return 0;
         }
