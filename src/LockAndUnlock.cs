@@ -51,13 +51,13 @@ public class LockAndUnlock : MonoBehaviour {
         // CN holds the coin total.
         int Money = PlayerPrefs.GetInt("CN");
         int CurState = PlayerPrefs.GetInt("B" + Index);
-        int i = ContentCtrl.Price[index];
+        int price = ContentCtrl.Price[index];
         if (CurState == 1)
         {
-            if (Money >= i)
+            if (Money >= price)
             {
                 SoundCtrl.Instance.Play_Purchase();
-                Money -= i;
+                Money -= price;
                 PlayerPrefs.SetInt("B" + Index, 2);
                 PlayerPrefs.SetInt("CN", Money);
                 // The second text mesh under the title shows the coin count, so the child order
