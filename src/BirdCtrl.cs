@@ -87,7 +87,7 @@ public class BirdCtrl : MonoBehaviour
             List<tk2dSprite> other = wall == 2 ? MakeSnail2.Instance.L_Snail : MakeSnail2.Instance.R_Snail;
             for(int i = 0; i < 2 + SceneController.Instance.Score / 5 && i < 10; i ++)
             {
-                other[Random.Range(0, 11)].gameObject.SetActive(true);
+                other[Random.Range(0, other.Count)].gameObject.SetActive(true);
             }
 
             if(!SceneController.Instance.Candy.gameObject.activeSelf)

@@ -133,12 +133,9 @@ public class ColorCtrl : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// These values must match ColorPackage[0] and ColorPackage2[0], the starting colours.
-    /// </summary>
     public void Clear()
     {
-        b1.color = new Color32(141, 141, 141, 255);
-        b2.color = new Color32(240, 240, 240, 255);
+        b1.color = ColorPackage[0];
+        b2.color = ColorPackage2[0];
     }
 }

@@ -36,10 +36,9 @@ public class MakeSnail : MonoBehaviour {
 
     public void Clear()
     {
-        // 14 must equal twice the column count in Awake. The grey matches ColorPackage[0].
-        for(int i = 0; i < 14; i ++)
+        for(int i = 0; i < UpDownSnail.Count; i ++)
         {
-            UpDownSnail[i].color = new Color32(141, 141, 141, 255);
+            UpDownSnail[i].color = ColorCtrl.ColorPackage[0];
         }
     }
 }

@@ -44,10 +44,9 @@ public class MakeSnail2 : MonoBehaviour
     /// </summary>
     public void Clear()
     {
-        // 11 must match the row count built in Awake.
-        for (int i = 0; i < 11; i ++ )
+        for (int i = 0; i < L_Snail.Count; i ++ )
         {
-            Color32 c = new Color32(141, 141, 141, 255);
+            Color32 c = ColorCtrl.ColorPackage[0];
             R_Snail[i].color = c;
             L_Snail[i].color = c;
             L_Snail[i].gameObject.SetActive(false);
@@ -62,13 +61,13 @@ public class MakeSnail2 : MonoBehaviour
     {
         if(tag == 1)
         {
-            for(int i = 0; i < 11; i ++)
+            for(int i = 0; i < L_Snail.Count; i ++)
             {
                 L_Snail[i].gameObject.SetActive(false);
             }
         }else if(tag == 2)
         {
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < R_Snail.Count; i++)
             {
                 R_Snail[i].gameObject.SetActive(false);
             }

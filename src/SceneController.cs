@@ -88,7 +88,7 @@ public class SceneController : MonoBehaviour {
             int c = (Score / 5) % 10;
             if (ColorCtrl.Instance.CurColorIden != c)
             {
-                ColorCtrl.Instance.CurColorIden = (Score / 5) % 10;
+                ColorCtrl.Instance.CurColorIden = c;
                 ColorCtrl.Instance.BackChangeColor();
             }
         }
