@@ -99,10 +99,9 @@ public class ClickBackCtrl : MonoBehaviour
                 }
                 else
                 {
-                    Vector3 temp = BirdCtrl.Instance.v;
                     // Only the sign of the current x velocity is kept. Speed resets to 60 +
                     // SmallChange sideways and 95 up, and an x of exactly 0 counts as rightward.
-                    if (temp.x >= 0)
+                    if (BirdCtrl.Instance.v.x >= 0)
                     {
                         BirdCtrl.Instance.v = new Vector3(60f + SmallChange, 95f, 0f);
                         Ps.transform.Rotate(new Vector3(0, 180, 0));

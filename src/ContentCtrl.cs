@@ -54,8 +54,6 @@ public class ContentCtrl : MonoBehaviour
             bird[i] = PlayerPrefs.GetInt("B" + i);
         }
 
-        float a, b;
-        a = b = 0.0f;
         for(int i = 0; i < BirdNum; i ++)
         {
             // Each stored state must be 1 or 2.
@@ -73,10 +71,8 @@ public class ContentCtrl : MonoBehaviour
             // LockAndUnlock parses this name back into the bird index.
             t.name = i.ToString();
             t.transform.parent = transform;
-            a = 0.42f;
             // Rows are 0.18 apart, starting at -0.29, so bird 12 sits at -2.45.
-            b = -0.29f - i * 0.18f;
-            t.transform.localPosition = new Vector3(a, b, -0.2f);
+            t.transform.localPosition = new Vector3(0.42f, -0.29f - i * 0.18f, -0.2f);
         }
     }
 }

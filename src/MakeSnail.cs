@@ -16,18 +16,14 @@ public class MakeSnail : MonoBehaviour {
         {
             tk2dSprite temp = Instantiate(SnailPrefab) as tk2dSprite;
             temp.transform.parent = transform;
-            float a = -39.0f + i * 13;
-            float b = -63.7f;
-            temp.transform.localPosition = new Vector3(a, b, -2);
+            temp.transform.localPosition = new Vector3(-39.0f + i * 13, -63.7f, -2);
             temp.transform.Rotate(new Vector3(0, 0, 90));
             temp.name = "B";
             UpDownSnail.Add(temp);
 
             tk2dSprite temp1 = Instantiate(SnailPrefab) as tk2dSprite;
             temp1.transform.parent = transform;
-            float a1 = -39.0f + i * 13;
-            float b1 = 64.2f;
-            temp1.transform.localPosition = new Vector3(a1, b1, -2);
+            temp1.transform.localPosition = new Vector3(-39.0f + i * 13, 64.2f, -2);
             temp1.transform.Rotate(new Vector3(0, 0, -90));
             temp1.name = "U";
             UpDownSnail.Add(temp1);

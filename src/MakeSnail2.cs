@@ -20,18 +20,14 @@ public class MakeSnail2 : MonoBehaviour
         {
             tk2dSprite temp = Instantiate(SnailPrefab) as tk2dSprite;
             temp.transform.parent = Left.transform;
-            float a = -43.7f;
-            float b = -60 + i * 12;
-            temp.transform.localPosition = new Vector3(a, b, -2);
+            temp.transform.localPosition = new Vector3(-43.7f, -60 + i * 12, -2);
             temp.name = "L";
             temp.gameObject.SetActive(false);
             L_Snail.Add(temp);
 
             tk2dSprite temp1 = Instantiate(SnailPrefab) as tk2dSprite;
             temp1.transform.parent = Right.transform;
-            float a1 = 43.7f;
-            float b1 = -60 + i * 12;
-            temp1.transform.localPosition = new Vector3(a1, b1, -2);
+            temp1.transform.localPosition = new Vector3(43.7f, -60 + i * 12, -2);
             temp1.transform.Rotate(new Vector3(0, 0, -180));
             temp1.name = "R";
             temp1.gameObject.SetActive(false);

@@ -33,17 +33,11 @@ public class SceneController : MonoBehaviour {
         // Nine slots per side, y from -48 to 48 in steps of 12.
         for (int i = 0; i < 9; i++)
         {
-            float a = -30;
-            float b = -48 + i * 12;
-            Vector3 v = new Vector3(a, b, -2.0f);
-            CandyPos.Add(v);
+            CandyPos.Add(new Vector3(-30, -48 + i * 12, -2.0f));
         }
         for (int i = 9; i < 18; i++)
         {
-            float a = 30;
-            float b = -48 + (i - 9) * 12;
-            Vector3 v = new Vector3(a, b, -2.0f);
-            CandyPos.Add(v);
+            CandyPos.Add(new Vector3(30, -48 + (i - 9) * 12, -2.0f));
         }
 	}
 
